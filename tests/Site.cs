@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+
+namespace RendaVex.Tests
+{
+    // The running site, reached over HTTP as a browser would; the cookies of one visitor.
+    public class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("RENDAVEX_URL") ?? "http://127.0.0.1:8080";
+        public static readonly string Password = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../src/Web.config")).Descendants("setting")
+            .First(s => (string)s.Attribute("name") == "SuperUserPassword").Element("value").Value;
+
+        public CookieContainer Cookies = new CookieContainer();
+        public int Status;
+        public string Location;
+        public string Body;
+
+        public Site Send(string path, string form = null)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(Url + path);
+            request.AllowAutoRedirect = false;
+            request.CookieContainer = Cookies;
+            if (form != null)
+            {
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (var writer = new StreamWriter(request.GetRequestStream())) writer.Write(form);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                Status = (int)response.StatusCode;
+                Location = response.Headers["Location"];
+                Body = reader.ReadToEnd();
+            }
+            return this;
+        }
+
+        public static Site LoggedIn()
+        {
+            return new Site().Send("/Home/Login", "Username=Admin&Password=" + Uri.EscapeDataString(Password));
+        }
+    }
+}

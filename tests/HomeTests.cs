@@ -44,7 +44,7 @@ namespace RendaVex.Tests
             var cookie = site.Cookies.GetCookies(new Uri(Site.Url))["RendaVex"];
             var newSession = new Site();
             newSession.Cookies.Add(new Cookie(cookie.Name, cookie.Value, "/", "127.0.0.1"));
-            Assert.NotEqual(302, newSession.Send("/Settings").Status);
+            Assert.Equal(200, newSession.Send("/Settings").Status);
         }
 
         [Theory]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace RendaVex.Tests
@@ -40,6 +41,23 @@ namespace RendaVex.Tests
                 Body = reader.ReadToEnd();
             }
             return this;
+        }
+
+        public Site Create(string name, string url, string more = "&IsEnabled=true")
+        {
+            return Send("/Settings/Create", "Name=" + name + "&URL=" + Uri.EscapeDataString(url) + "&CheckPing=true&CheckHttp=true&Frequency=5" + more);
+        }
+
+        // The row of the list that shows the check of that name, or null.
+        public string Row(string name)
+        {
+            var row = Regex.Match(Send("/Settings").Body, "<tr class=\"[^\"]*\">\\s*<td>" + name + "</td>.*?</tr>", RegexOptions.Singleline);
+            return row.Success ? row.Value : null;
+        }
+
+        public string IdOf(string name)
+        {
+            return Regex.Match(Row(name), "/Settings/Details/(\\d+)").Groups[1].Value;
         }
 
         public static Site LoggedIn()

@@ -89,7 +89,9 @@ namespace RendaVex.Controllers
                 try
                 {
                     DorrizaRepository repo = new DorrizaRepository();
-                    repo.UpdateServerCheck(model);
+                    ServerCheckModel scm = repo.GetServerCheckModel(id);
+                    UpdateModel(scm); // the form binds no [ReadOnly(true)] property: the last results stay as stored
+                    repo.UpdateServerCheck(scm);
                     return RedirectToAction("Index");
                 }
                 catch (Exception ex)
@@ -123,6 +125,8 @@ namespace RendaVex.Controllers
             {
                 try
                 {
+                    DorrizaRepository repo = new DorrizaRepository();
+                    repo.DeleteServerCheck(id);
                     return RedirectToAction("Index");
                 }
                 catch

@@ -66,6 +66,21 @@ namespace RendaVex.Models
             
         }
 
+        public bool DeleteServerCheck(int id)
+        {
+            try
+            {
+                context.DeleteObject(context.ServerChecks.First(x => x.Id == id));
+                context.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                logger.Error("DeleteServerCheck threw error:\n{0}\n\n{1}", ex.ToString(), ex.InnerException == null ? string.Empty : ex.InnerException.ToString());
+                return false;
+            }
+        }
+
         public List<ServerCheckModel> GetServerCheckModelList()
         {
             var obs = context.ServerChecks;

@@ -48,6 +48,23 @@ namespace RendaVex.Tests
         }
 
         [Fact]
+        public void AnEditChangesTheNameAndKeepsTheLastResults()
+        {
+            site.Create(name, "http://127.0.0.1:1/");
+            var id = site.IdOf(name);
+            Assert.Contains("Http check failed", site.Row(name));
+
+            site.Send("/Settings/Edit/" + id, "Name=" + name + "-renamed&URL=http://127.0.0.1:1/&CheckPing=true&CheckHttp=true&Frequency=5&NextCheckDate=2100-01-01&IsEnabled=true");
+            Assert.Equal("/Settings", site.Location);
+            Assert.Null(site.Row(name));
+            var row = site.Row(name + "-renamed");
+            Assert.Contains("2100", row);
+            Assert.Contains("<td class=\"checkisokenabled\">True</td>", row);
+            Assert.Contains("Http check failed", row);
+            Assert.DoesNotContain("0001", row);
+        }
+
+        [Fact]
         public void ADeleteRemovesTheCheck()
         {
             site.Create(name, "http://127.0.0.1:1/");

@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using NLog;
 using RendaVex.Models;
+using RendaVex.Properties;
 
 namespace RendaVex.Controllers
 {
@@ -17,6 +18,8 @@ namespace RendaVex.Controllers
 
         public ActionResult Index()
         {
+            if (Settings.Default.RunChecksOnStatusLoad)
+                new ServerCheckRunner().RunDueChecks();
             DorrizaRepository repo = new DorrizaRepository();
             List<ServerCheckModel> scmlist = repo.GetServerCheckModelList();
             return View(scmlist);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace RendaVex.Tests
@@ -11,6 +12,7 @@ namespace RendaVex.Tests
         [Fact]
         public void CreatedChecksAreListedWithTheirValues()
         {
+            Assert.Contains("<input id=\"Frequency\" name=\"Frequency\" type=\"text\" value=\"5\" />", site.Send("/Settings/Create").Body);
             site.Create(name, "http://127.0.0.1:1/one");
             Assert.Equal(302, site.Status);
             Assert.Equal("/Settings", site.Location);
@@ -45,6 +47,7 @@ namespace RendaVex.Tests
             Assert.Equal(200, site.Status);
             Assert.Contains("<div class=\"display-field\">0</div>", details);
             Assert.Contains("<div class=\"display-field\">5</div>", details);
+            Assert.Contains("GetServerCheckModel didn't match", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../src/logs/RendaVex.log")));
         }
 
         [Fact]
@@ -53,6 +56,7 @@ namespace RendaVex.Tests
             site.Create(name, "http://127.0.0.1:1/");
             var id = site.IdOf(name);
             Assert.Contains("Http check failed", site.Row(name));
+            Assert.Contains("value=\"http://127.0.0.1:1/\"", site.Send("/Settings/Edit/" + id).Body);
 
             site.Send("/Settings/Edit/" + id, "Name=" + name + "-renamed&URL=http://127.0.0.1:1/&CheckPing=true&CheckHttp=true&Frequency=5&NextCheckDate=2100-01-01&IsEnabled=true");
             Assert.Equal("/Settings", site.Location);

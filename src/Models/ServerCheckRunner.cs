@@ -43,7 +43,7 @@ namespace RendaVex.Models
             request.GetResponse().Close();
         }
 
-        private bool Check(ServerCheckModel scm, string kind, Action<string> check) //false, with the reason in Message, when the check throws
+        private static bool Check(ServerCheckModel scm, string kind, Action<string> check) //false, with the reason in Message, when the check throws
         {
             try
             {

@@ -37,7 +37,7 @@ namespace RendaVex.Tests
 
             var login = site.Location;
             Assert.Contains("action=\"/Home/LogIn/?ReturnURL=/Settings\"", site.Send(login).Body);
-            site.Send(login, "Username=Admin&Password=" + Uri.EscapeDataString(Site.Password));
+            site.Send(login, Site.LogInForm);
             Assert.Equal(302, site.Status);
             Assert.Equal("/Settings", site.Location);
 
@@ -52,8 +52,7 @@ namespace RendaVex.Tests
         [InlineData("//example.com/")]
         public void AReturnUrlThatLeavesTheSiteGoesHome(string returnUrl)
         {
-            var site = new Site().Send("/Home/Login?ReturnUrl=" + Uri.EscapeDataString(returnUrl),
-                "Username=Admin&Password=" + Uri.EscapeDataString(Site.Password));
+            var site = new Site().Send("/Home/Login?ReturnUrl=" + Uri.EscapeDataString(returnUrl), Site.LogInForm);
             Assert.Equal(302, site.Status);
             Assert.Equal("/", site.Location);
         }

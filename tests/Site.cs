@@ -11,8 +11,10 @@ namespace RendaVex.Tests
     public class Site
     {
         public static readonly string Url = Environment.GetEnvironmentVariable("RENDAVEX_URL") ?? "http://127.0.0.1:8080";
-        public static readonly string Password = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../src/Web.config")).Descendants("setting")
-            .First(s => (string)s.Attribute("name") == "SuperUserPassword").Element("value").Value;
+        // The log-in form with the admin password that src/Web.config sets.
+        public static readonly string LogInForm = "Username=Admin&Password=" + Uri.EscapeDataString(
+            XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../src/Web.config")).Descendants("setting")
+            .First(s => (string)s.Attribute("name") == "SuperUserPassword").Element("value").Value);
 
         public CookieContainer Cookies = new CookieContainer();
         public int Status;
@@ -62,7 +64,7 @@ namespace RendaVex.Tests
 
         public static Site LoggedIn()
         {
-            return new Site().Send("/Home/Login", "Username=Admin&Password=" + Uri.EscapeDataString(Password));
+            return new Site().Send("/Home/Login", LogInForm);
         }
     }
 }

@@ -3,7 +3,6 @@
 // insert, update and delete by key) into PostgreSQL SQL run by Npgsql, every value a parameter.
 // Any other tree is refused with NotSupportedException.
 using System;
-using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;

@@ -25,8 +25,12 @@ namespace RendaVex.Models
                 return serverCookieHash == sessionHashValue;
 
             HttpCookie requestCookie = HttpContext.Current.Request.Cookies[COOKIE_NAME];
-            if (requestCookie != null)
-                return requestCookie.Value == serverCookieHash;
+            if (requestCookie != null) //value is the expiry's ticks and a hash of the password with them
+            {
+                string[] parts = requestCookie.Value.Split(':');
+                return parts.Length == 2 && parts[1] == Authentication.Sha256AString(SALT_PRE + Settings.Default.SuperUserPassword + parts[0] + SALT_POST)
+                    && long.Parse(parts[0]) > DateTime.Now.Ticks;
+            }
 
 
             return false;
@@ -41,8 +45,8 @@ namespace RendaVex.Models
             if (serverCookieHash == reqCookieValue)
             {
                 HttpCookie cookie = new HttpCookie(COOKIE_NAME);
-                cookie.Value = serverCookieHash; 
                 cookie.Expires = DateTime.Now.AddDays(14); //non expiring authentication leaves system vulnerable
+                cookie.Value = cookie.Expires.Ticks + ":" + Authentication.Sha256AString(SALT_PRE + Settings.Default.SuperUserPassword + cookie.Expires.Ticks + SALT_POST);
                 cookie.HttpOnly = true;
                 cookie.Secure = HttpContext.Current.Request.IsSecureConnection;
                 HttpContext.Current.Response.Cookies.Add(cookie);

@@ -17,6 +17,9 @@ namespace RendaVex.Tests
             Assert.Equal(302, site.Status);
             Assert.Equal("/Settings", site.Location);
             site.Create(name + "-2", "http://127.0.0.1:1/two", "&IsEnabled=false");
+            site.Send("/Settings/Create", "Name=" + name + "-3&URL=http://127.0.0.1:1/three&Frequency=5"); // as another site's page would post it
+            Assert.Equal(500, site.Status);
+            Assert.Null(site.Row(name + "-3"));
 
             var row = site.Row(name);
             Assert.Contains("<td>http://127.0.0.1:1/one</td>", row);
@@ -29,7 +32,7 @@ namespace RendaVex.Tests
         [Fact]
         public void ACreateWithoutUrlGoesBackToCreateAndStoresNothing()
         {
-            site.Send("/Settings/Create", "Name=" + name + "&URL=&Frequency=5");
+            site.Submit("/Settings/Create", "Name=" + name + "&URL=&Frequency=5");
             Assert.Equal(302, site.Status);
             Assert.Equal("/Settings/Create", site.Location);
             Assert.Null(site.Row(name));
@@ -58,7 +61,7 @@ namespace RendaVex.Tests
             Assert.Contains("Http check failed", site.Row(name));
             Assert.Contains("value=\"http://127.0.0.1:1/\"", site.Send("/Settings/Edit/" + id).Body);
 
-            site.Send("/Settings/Edit/" + id, "Name=" + name + "-renamed&URL=http://127.0.0.1:1/&CheckPing=true&CheckHttp=true&Frequency=5&NextCheckDate=2100-01-01&IsEnabled=true");
+            site.Submit("/Settings/Edit/" + id, "Name=" + name + "-renamed&URL=http://127.0.0.1:1/&CheckPing=true&CheckHttp=true&Frequency=5&NextCheckDate=2100-01-01&IsEnabled=true");
             Assert.Equal("/Settings", site.Location);
             Assert.Null(site.Row(name));
             var row = site.Row(name + "-renamed");
@@ -74,7 +77,7 @@ namespace RendaVex.Tests
             site.Create(name, "http://127.0.0.1:1/");
             var id = site.IdOf(name);
             Assert.Contains("<form action=\"/Settings/Delete/" + id + "\" method=\"post\">", site.Send("/Settings/Delete/" + id).Body);
-            site.Send("/Settings/Delete/" + id, "");
+            site.Submit("/Settings/Delete/" + id, "");
             Assert.Equal("/Settings", site.Location);
             Assert.Null(site.Row(name));
         }

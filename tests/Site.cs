@@ -45,9 +45,16 @@ namespace RendaVex.Tests
             return this;
         }
 
+        // Posts the form that the page at path shows, with the anti-forgery token that the page holds.
+        public Site Submit(string path, string form)
+        {
+            var token = Regex.Match(Send(path).Body, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+            return Send(path, form + "&__RequestVerificationToken=" + Uri.EscapeDataString(token));
+        }
+
         public Site Create(string name, string url, string more = "&IsEnabled=true")
         {
-            return Send("/Settings/Create", "Name=" + name + "&URL=" + Uri.EscapeDataString(url) + "&CheckPing=true&CheckHttp=true&Frequency=5" + more);
+            return Submit("/Settings/Create", "Name=" + name + "&URL=" + Uri.EscapeDataString(url) + "&CheckPing=true&CheckHttp=true&Frequency=5" + more);
         }
 
         // The row of the list that shows the check of that name, or null.

@@ -47,7 +47,7 @@ namespace RendaVex.Controllers
         //
         // POST: /Settings/Create
 
-        [HttpPost]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Create(ServerCheckModel model)
         {
             if (ModelState.IsValid)
@@ -84,7 +84,7 @@ namespace RendaVex.Controllers
         //
         // POST: /Settings/Edit/5
 
-        [HttpPost]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(int id, ServerCheckModel model)
         {
             if (ModelState.IsValid)
@@ -121,7 +121,7 @@ namespace RendaVex.Controllers
         //
         // POST: /Settings/Delete/5
 
-        [HttpPost]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id, FormCollection collection)
         {
             if (ModelState.IsValid)

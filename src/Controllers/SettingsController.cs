@@ -55,8 +55,10 @@ namespace RendaVex.Controllers
                 try
                 {
                     DorrizaRepository repo = new DorrizaRepository();
-                    repo.AddServerCheck(model);
-                    return RedirectToAction("Index");
+                    if (repo.AddServerCheck(model))
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "The check was not saved");
+                    return View(model);
                 }
                 catch (Exception ex)
                 {
@@ -94,8 +96,10 @@ namespace RendaVex.Controllers
                     DorrizaRepository repo = new DorrizaRepository();
                     ServerCheckModel scm = repo.GetServerCheckModel(id);
                     UpdateModel(scm); // the form binds no [ReadOnly(true)] property: the last results stay as stored
-                    repo.UpdateServerCheck(scm);
-                    return RedirectToAction("Index");
+                    if (repo.UpdateServerCheck(scm))
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "The check was not saved");
+                    return View(scm);
                 }
                 catch (Exception ex)
                 {
@@ -129,8 +133,10 @@ namespace RendaVex.Controllers
                 try
                 {
                     DorrizaRepository repo = new DorrizaRepository();
-                    repo.DeleteServerCheck(id);
-                    return RedirectToAction("Index");
+                    if (repo.DeleteServerCheck(id))
+                        return RedirectToAction("Index");
+                    ModelState.AddModelError("", "The check was not deleted");
+                    return View();
                 }
                 catch
                 {

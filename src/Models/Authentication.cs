@@ -28,7 +28,7 @@ namespace RendaVex.Models
             if (requestCookie != null) //value is the expiry's ticks and a hash of the password with them
             {
                 string[] parts = requestCookie.Value.Split(':');
-                return parts.Length == 2 && parts[1] == Authentication.Sha256AString(SALT_PRE + Settings.Default.SuperUserPassword + parts[0] + SALT_POST)
+                return parts.Length == 2 && parts[1] == CookieHash(parts[0])
                     && long.Parse(parts[0]) > DateTime.Now.Ticks;
             }
 
@@ -46,7 +46,7 @@ namespace RendaVex.Models
             {
                 HttpCookie cookie = new HttpCookie(COOKIE_NAME);
                 cookie.Expires = DateTime.Now.AddDays(14); //non expiring authentication leaves system vulnerable
-                cookie.Value = cookie.Expires.Ticks + ":" + Authentication.Sha256AString(SALT_PRE + Settings.Default.SuperUserPassword + cookie.Expires.Ticks + SALT_POST);
+                cookie.Value = cookie.Expires.Ticks + ":" + CookieHash(cookie.Expires.Ticks.ToString());
                 cookie.HttpOnly = true;
                 cookie.Secure = HttpContext.Current.Request.IsSecureConnection;
                 HttpContext.Current.Response.Cookies.Add(cookie);
@@ -57,6 +57,10 @@ namespace RendaVex.Models
 
         }
 
+        private static string CookieHash(string expiryTicks) //the cookie's proof that the password was given before that expiry
+        {
+            return Authentication.Sha256AString(SALT_PRE + Settings.Default.SuperUserPassword + expiryTicks + SALT_POST);
+        }
 
         public static string Sha256AString(string s)
         {

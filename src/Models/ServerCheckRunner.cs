@@ -38,7 +38,7 @@ namespace RendaVex.Models
 
         private static void HttpGet(string url) //an error status throws a WebException
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            WebRequest request = WebRequest.Create(url);
             request.Timeout = TIMEOUT_MS;
             request.GetResponse().Close();
         }

@@ -32,7 +32,6 @@ namespace RendaVex.Controllers
         {
             if (ModelState.IsValid)
             {
-                HttpCookie requestCookie = Request.Cookies["RendaVex"];
                 string returnURL = Request.QueryString["ReturnUrl"];
 
                 Authentication authentication = new Authentication();

@@ -12,8 +12,7 @@ namespace RendaVex.Models
 
         public ServerCheckModel GetServerCheckModel(int id)
         {
-            var bs = context.ServerChecks.Where(sc => sc.Id == id);
-            var serverCheck = bs.FirstOrDefault();
+            var serverCheck = context.ServerChecks.Where(sc => sc.Id == id).FirstOrDefault();
             if (serverCheck != null)
                 return ServerCheckDbToModel(serverCheck);
             else
@@ -83,15 +82,13 @@ namespace RendaVex.Models
 
         public List<ServerCheckModel> GetServerCheckModelList()
         {
-            var obs = context.ServerChecks;
-            var bs = from sc in obs select sc;
-            return CreateServerCheckModelListFromServerCheckCollection(bs);
+            return CreateServerCheckModelListFromServerCheckCollection(context.ServerChecks);
         }
 
         public List<ServerCheckModel> GetServersToCheck()
         {
-            var bs = context.ServerChecks.Where(sc => sc.NextCheckDate <= DateTime.Now);
-            return CreateServerCheckModelListFromServerCheckCollection(bs);
+            var dueChecks = context.ServerChecks.Where(sc => sc.NextCheckDate <= DateTime.Now);
+            return CreateServerCheckModelListFromServerCheckCollection(dueChecks);
         }
 
 
